@@ -1,0 +1,11 @@
+using System.Windows;
+using System.Windows.Media.Animation;
+
+namespace IBookReader
+    {
+    public partial class GoPage 
+        {
+       
+
+        }
+    }

@@ -1,0 +1,11 @@
+using System.Windows;
+using System.Windows.Threading;
+
+namespace IBookReader
+    {
+    public partial class StringSearch 
+        {
+       
+
+        }
+    }
