@@ -64,8 +64,7 @@ namespace FenleFen
             {
                 up = true;
                 count++;
-            }
-            // After ten twinkles the star moves and restarts from opacity 0; the new speed can
+            // After the tenth twinkle the star moves once and restarts from opacity 0; the new speed can
             // differ from the first, since it is divided by 700 rather than 800.
             if (count == 10)
             {
@@ -75,6 +74,7 @@ namespace FenleFen
                 Canvas.SetTop(this, Rnd.Next(this.stageHeight));
                 this.Opacity = 0;
                 this.speed = Rnd.Next(10) / 700.0;
+            }
             }
             // Twinkling stops for good after more than twenty twinkles.
             if (count > 20)

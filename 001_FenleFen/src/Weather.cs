@@ -10,6 +10,9 @@ namespace FenleFen
     public class Weather
     {
         private static int skycode = 0;
+        // The service's two addresses; MainWindow points them at the server that sett.weatherServer names.
+        public static string DataAddress = "http://weather.service.msn.com/data.aspx?src=vista&wealocations=";
+        public static string FindAddress = "http://weather.msn.com/find.aspx?weasearchstr=";
         public static WeatherProvider.Forecast forecast = new WeatherProvider.Forecast();
         public static string[] GetWeatherReport(string locale, string locationcode)
         {
@@ -22,7 +25,7 @@ namespace FenleFen
             int day = 1;
 
             // We are going to grab it from the MSN servers
-            XmlTextReader WeatherInfo = new XmlTextReader("http://weather.service.msn.com/data.aspx?src=vista&wealocations="
+            XmlTextReader WeatherInfo = new XmlTextReader(DataAddress
                 + locationcode);
             WeatherInfo.XmlResolver = null;
             while (WeatherInfo.Read())
@@ -85,7 +88,14 @@ namespace FenleFen
                                     Info[5] = WeatherInfo.Value;
                                 }
                                 WeatherInfo.MoveToAttribute("high");
-                                Info[6] = WeatherInfo.Value;
+                                if (schedule == "F")
+                                {
+                                    Info[6] = ToCelsius(Convert.ToInt32(WeatherInfo.Value)).ToString();
+                                }
+                                else
+                                {
+                                    Info[6] = WeatherInfo.Value;
+                                }
                                 forecast.day1tempH = ToCelsius(Convert.ToInt32(WeatherInfo.Value));
                                 WeatherInfo.MoveToAttribute("low");
                                 forecast.day1tempL = ToCelsius(Convert.ToInt32(WeatherInfo.Value));
@@ -551,7 +561,7 @@ jiangxi =江西
             MainWindow.Location Location = new MainWindow.Location();
             List<MainWindow.Location> LocationList = new List<MainWindow.Location>();
             //This is the location we will retrieve the code from
-            XmlTextReader CityCode = new XmlTextReader("http://weather.msn.com/find.aspx?weasearchstr=" + s);
+            XmlTextReader CityCode = new XmlTextReader(FindAddress + s);
             CityCode.XmlResolver = null;
             while (CityCode.Read())
             {

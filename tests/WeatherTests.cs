@@ -1,0 +1,81 @@
+using System;
+using System.Net;
+using System.Text;
+using System.Threading;
+using FenleFen;
+using Xunit;
+
+public class WeatherTests
+{
+    // Serves one answer of the weather service on 127.0.0.1 and returns its address.
+    static string Serve(string xml)
+    {
+        for (int port = 18080; ; port++)
+        {
+            HttpListener listener = new HttpListener();
+            listener.Prefixes.Add("http://127.0.0.1:" + port + "/");
+            try
+            {
+                listener.Start();
+            }
+            catch (HttpListenerException)
+            {
+                continue;
+            }
+            new Thread(() =>
+            {
+                HttpListenerContext context = listener.GetContext();
+                byte[] bytes = Encoding.UTF8.GetBytes(xml);
+                context.Response.OutputStream.Write(bytes, 0, bytes.Length);
+                context.Response.Close();
+                listener.Stop();
+            }) { IsBackground = true }.Start();
+            return "http://127.0.0.1:" + port + "/";
+        }
+    }
+
+    [Fact]
+    public void GetWeatherReportTranslatesAndConvertsFahrenheit()
+    {
+        Weather.DataAddress = Serve(
+            "<weatherdata><weather weatherlocationname=\"Beijing, CHN\" degreetype=\"F\">" +
+            "<current temperature=\"50\" skycode=\"26\" skytext=\"Cloudy\"/>" +
+            "<forecast low=\"32\" high=\"68\" skycodeday=\"26\" skytextday=\"Cloudy\"/>" +
+            "<forecast low=\"41\" high=\"59\" skycodeday=\"11\" skytextday=\"Showers\"/>" +
+            "<forecast low=\"23\" high=\"41\" skycodeday=\"14\" skytextday=\"Snow\"/>" +
+            "<forecast low=\"50\" high=\"77\" skycodeday=\"24\" skytextday=\"Windy\"/>" +
+            "<forecast low=\"59\" high=\"86\" skycodeday=\"45\" skytextday=\"Sunny\"/>" +
+            "</weather></weatherdata>") + "data.aspx?wealocations=";
+
+        string[] info = Weather.GetWeatherReport("zh-CN", "CHXX0008");
+
+        Assert.Equal("北京", info[0].Trim());
+        Assert.Equal("10", info[1]);
+        Assert.Equal("50", info[2]);
+        Assert.Equal("26", info[3]);
+        Assert.Equal("多云", info[4].Trim());
+        Assert.Equal("0", info[5]);
+        Assert.Equal("20", info[6]);
+        WeatherProvider.Forecast f = Weather.GetForecast();
+        Assert.Equal(new[] { 20, 15, 5, 25, 30 }, new[] { f.day1tempH, f.day2tempH, f.day3tempH, f.day4tempH, f.day5tempH });
+        Assert.Equal(new[] { 0, 5, -5, 10, 15 }, new[] { f.day1tempL, f.day2tempL, f.day3tempL, f.day4tempL, f.day5tempL });
+        Assert.Equal("多云", f.day1text.Trim());
+        Assert.Equal("阵雨", f.day2text.Trim());
+        Assert.Equal("Sunny", f.day5text);
+        Assert.Equal(new[] { "m_weather_02.png", "m_weather_18.png", "m_weather_22.png", "m_weather_a.png", "m_weather_08.png" },
+            new[] { f.day1weatherpic, f.day2weatherpic, f.day3weatherpic, f.day4weatherpic, f.day5weatherpic });
+    }
+
+    [Fact]
+    public void GetWeatherPicChoosesByCodeDayAndNight()
+    {
+        // sunrise -1 and sunset 24 make every hour day; sunrise 24 and sunset -1 every hour night.
+        Assert.Equal("m_weather_01.png", Weather.GetWeatherPic(32, -1, 24));
+        Assert.Equal("m_weather_33.png", Weather.GetWeatherPic(32, 24, -1));
+        Assert.Equal("m_weather_11.png", Weather.GetWeatherPic(20, -1, 24));
+        Assert.Equal("m_weather_37.png", Weather.GetWeatherPic(20, 24, -1));
+        Assert.Equal("m_weather_25.png", Weather.GetWeatherPic(41, 24, -1));
+        Assert.Equal("m_weather_32.png", Weather.GetWeatherPic(23, -1, 24));
+        Assert.Equal("m_weather_33.png", Weather.GetWeatherPic(99, 24, -1));
+    }
+}
