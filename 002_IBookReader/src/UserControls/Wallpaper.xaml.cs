@@ -168,13 +168,14 @@ namespace IBookReader.UserControls
 
                 try
                 {
-                    // A failed refresh leaves the rejected path stored in BookBg, although the
-                    // message says the default was set.
                     FenleFen.MainWindow.sett.BookBg = dialog.FileName;
                     f.RefreshBookSytle();
                 }
                 catch
                 {
+                    // The rejected picture gives way to the default, as the message says.
+                    FenleFen.MainWindow.sett.BookBg = "http://www.bookreader.example/htc/Imgb1.jpg";
+                    f.RefreshBookSytle();
                     System.Windows.MessageBox.Show("图片打开出错,设置为默认");
                 }
             }

@@ -33,20 +33,20 @@ namespace IBookReader.UserControls {
         private void WeatherSet_Loaded(object sender, RoutedEventArgs e) {
             ibook = (NewsInfo)Application.Current.MainWindow;
             showHtc.IsChecked = MainWindow.sett.ShowHTC; ;
-            // Captured once at load. If the widget is first created by showHtc_Checked afterwards,
-            // this field stays null until the control loads again.
+            // Captured at load, and again by showHtc_Checked when it first creates the widget.
             htc = Main.tianqi;
         }
         private void showHtc_Checked(object sender, RoutedEventArgs e) {
             // Only adds the widget when the panel is empty, so checking twice never adds a second
             // copy.
-            if (ibook.topPanel.Pages.Children.Count == 0) {
+            if (ibook.topPanel.weatherGrid.Children.Count == 0) {
                 if (Main.tianqi == null) {
                     Main.tianqi = new MainWindow();
                     Main.tianqi.VerticalAlignment = VerticalAlignment.Top;
                     Main.tianqi.HorizontalAlignment = HorizontalAlignment.Center;
                 }
-                ibook.topPanel.Pages.Children.Add(Main.tianqi);
+                htc = Main.tianqi;
+                ibook.topPanel.weatherGrid.Children.Add(Main.tianqi);
                 MainWindow.sett.ShowHTC = true;
             }
         }
@@ -125,7 +125,7 @@ namespace IBookReader.UserControls {
         private void showHtc_Unchecked(object sender, RoutedEventArgs e) {
             MainWindow.sett.ShowHTC = false;
             // Clearing removes the widget, but Main.tianqi is kept for reuse by the next check.
-            if (Main.tianqi != null) ibook.topPanel.Pages.Children.Clear();
+            if (Main.tianqi != null) ibook.topPanel.weatherGrid.Children.Clear();
         }
         #endregion
     }
