@@ -67,6 +67,15 @@ public class WeatherTests
     }
 
     [Fact]
+    public void GetWeatherReportOfAnUnknownPlaceGivesNoValues()
+    {
+        // The widget keeps what it shows when the report has no current temperature.
+        Weather.DataAddress = Serve("<weatherdata/>") + "data.aspx?wealocations=";
+
+        Assert.All(Weather.GetWeatherReport("zh-CN", "NOWHERE"), Assert.Null);
+    }
+
+    [Fact]
     public void GetWeatherPicChoosesByCodeDayAndNight()
     {
         // sunrise -1 and sunset 24 make every hour day; sunrise 24 and sunset -1 every hour night.

@@ -40,7 +40,7 @@ namespace FenleFen
             public string PageBg = "http://www.bookreader.example/htc/Readbg0.jpg";
             public string BookBg = "http://www.bookreader.example/htc/Imgb1.jpg";
             public string background = "http://www.bookreader.example/htc/ImgMK.jpg";
-            public string FontFamily = "宋体";
+            public string FontFamily = "SimSun";
             public double FontSize = 16;
             public string FontColor = "#FF000000";
         }

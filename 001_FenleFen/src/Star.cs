@@ -64,17 +64,17 @@ namespace FenleFen
             {
                 up = true;
                 count++;
-            // After the tenth twinkle the star moves once and restarts from opacity 0; the new speed can
-            // differ from the first, since it is divided by 700 rather than 800.
-            if (count == 10)
-            {
-                var Rnd = new Random(Environment.TickCount * (count + 1));
-                Image.Source = new BitmapImage(new Uri(MainWindow.path + string.Format("\\res\\Weather\\star{0}.png", Rnd.Next(1, 4))));
-                Canvas.SetLeft(this, Rnd.Next(-50, this.stageWidth));
-                Canvas.SetTop(this, Rnd.Next(this.stageHeight));
-                this.Opacity = 0;
-                this.speed = Rnd.Next(10) / 700.0;
-            }
+                // After the tenth twinkle the star moves once and restarts from opacity 0; the new speed can
+                // differ from the first, since it is divided by 700 rather than 800.
+                if (count == 10)
+                {
+                    var Rnd = new Random(Environment.TickCount * (count + 1));
+                    Image.Source = new BitmapImage(new Uri(MainWindow.path + string.Format("\\res\\Weather\\star{0}.png", Rnd.Next(1, 4))));
+                    Canvas.SetLeft(this, Rnd.Next(-50, this.stageWidth));
+                    Canvas.SetTop(this, Rnd.Next(this.stageHeight));
+                    this.Opacity = 0;
+                    this.speed = Rnd.Next(10) / 700.0;
+                }
             }
             // Twinkling stops for good after more than twenty twinkles.
             if (count > 20)

@@ -35,6 +35,12 @@ namespace IBookReader
             try
             {
                 set_backg.Background = PictureBrush(MainWindow.sett.background);
+            }
+            catch
+            {
+            }
+            try
+            {
                 RefreshPageSytle();
             }
             catch
@@ -111,8 +117,14 @@ namespace IBookReader
             return IsAngel ? RadBook1.RightPage() : I;
         }
 
+        /// <summary>
+        /// Turns the page in the reading view: down to the next, up to the one before. RadBook1
+        /// calls it too, and the event then bubbles up here: it is marked handled.
+        /// </summary>
         public void Window_MouseWheel(object sender, MouseWheelEventArgs e)
         {
+            if (Fic726fNK.Content != BookTcl)
+                return;
             e.Handled = true;
             if (IsAngel && e.Delta < 0)
                 RadBook1.NextPage();
