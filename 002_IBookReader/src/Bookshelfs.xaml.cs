@@ -43,8 +43,7 @@ namespace IBookReader
 
         private void Image_MouseLeftButtonDown(object sender, MouseButtonEventArgs e)
         {
-            f.Fic726fNK.Transition = f.Resources["DS"] as PixelLab.Wpf.Transitions.DoorTransition;
-            f.Fic726fNK.Content = f.topPanel;
+            f.ShowHome();
         }
     }
 }

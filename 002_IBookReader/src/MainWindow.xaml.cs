@@ -188,11 +188,18 @@ namespace IBookReader
             ReadPage(CurrentPage() + 1);
         }
 
-        // Back to the home panel.
-        private void Image_MouseLeftButtonDown(object sender, MouseButtonEventArgs e)
+        /// <summary>
+        /// Back to the home panel, from the reading view or the shelf.
+        /// </summary>
+        public void ShowHome()
         {
             Fic726fNK.Transition = Resources["DS"] as PixelLab.Wpf.Transitions.DoorTransition;
             Fic726fNK.Content = topPanel;
+        }
+
+        private void Image_MouseLeftButtonDown(object sender, MouseButtonEventArgs e)
+        {
+            ShowHome();
         }
 
         private void Image_MouseLeftButtonDown_1(object sender, MouseButtonEventArgs e)
