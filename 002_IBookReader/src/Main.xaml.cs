@@ -48,7 +48,7 @@ namespace IBookReader
                 }
 
             SplashDemo.Splasher.CloseSplash();
-            wb.Navigate(new Uri("pack://application:,,,/Doc/info/TipPage.html"));
+            wb.Navigate(new Uri("pack://siteoforigin:,,,/Doc/info/TipPage.html"));
             }
 
         void Dt_Tick(object sender, EventArgs e)
