@@ -53,6 +53,7 @@ namespace IBookReader
 
         void Dt_Tick(object sender, EventArgs e)
             {
+            dt.Stop();
             BackgroundWorker bg = new BackgroundWorker();
             bg.DoWork += Bg_DoWork;
             bg.RunWorkerAsync();
@@ -72,7 +73,7 @@ namespace IBookReader
                 string cver = Assembly.GetExecutingAssembly().GetName().Version.ToString();
                 XmlDocument doc = new XmlDocument();
                 doc.XmlResolver = null;
-                using (XmlReader reader = XmlReader.Create("http://update.example/Vapp/appupdate.xml",
+                using (XmlReader reader = XmlReader.Create("https://update.example/Vapp/appupdate.xml",
                     new XmlReaderSettings { DtdProcessing = DtdProcessing.Ignore }))
                     {
                     doc.Load(reader);
@@ -103,7 +104,7 @@ namespace IBookReader
                 
                 if (nreult == System.Windows.Forms.DialogResult.OK)
                     {
-                    System.Diagnostics.Process.Start("http://update.example/Vapp/Setup/VWpf.zip");
+                    System.Diagnostics.Process.Start("https://update.example/Vapp/Setup/VWpf.zip");
                     }
                 }
             catch

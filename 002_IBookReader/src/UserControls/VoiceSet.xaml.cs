@@ -73,8 +73,9 @@ namespace IBookReader.UserControls
                    MessageBox.Show("当前设备无法进行语音朗读");
                 }
             }
-            catch
+            catch (Exception ex)
             {
+                MessageBox.Show("当前设备无法进行语音朗读:" + ex.Message);
             }
         }
 

@@ -66,8 +66,8 @@ namespace IBookReader.UserControls {
                     MainWindow.sett.locationcode = locations[value].Code;
                     htc.weatherTimer_Tick(null, EventArgs.Empty);
                 }
-                // Guarded because a new search may have emptied the list since the old index was
-                // stored.
+                // A new search resets selIndex as it empties the list, so the old index is still a
+                // row here.
                 if (selIndex > -1 && selIndex < locationsStack.Children.Count)
                     ((LocationItem)locationsStack.Children[selIndex]).Selected = false;
                 selIndex = value;
@@ -85,13 +85,16 @@ namespace IBookReader.UserControls {
             }
         }
         /// <summary>
-        /// Runs on a worker thread. Every touch of a control goes through its Dispatcher, while the
-        /// locations list is changed directly on this thread.
+        /// Runs on a worker thread. Every touch of a control, and of the locations list and
+        /// selIndex, goes through the Dispatcher, so the UI thread never sees them half-changed.
         /// </summary>
         private void Search(string name) {
-            locations.Clear();
             loadingProgBar.Dispatcher.Invoke(() => loadingProgBar.Visibility = Visibility.Visible);
-            locationsStack.Dispatcher.Invoke(() => locationsStack.Children.Clear());
+            locationsStack.Dispatcher.Invoke(() => {
+                locations.Clear();
+                locationsStack.Children.Clear();
+                selIndex = -1;
+            });
             // Blocking provider call; the progress bar stays visible until it returns.
             List<MainWindow.Location> myLocations = htc.currentProvider.GetLocation(name);
             foreach (MainWindow.Location l in myLocations) {
@@ -104,10 +107,10 @@ namespace IBookReader.UserControls {
                         item.Order = locationsStack.Children.Count;
                         item.MouseLeftButtonDown += Item_MouseLeftButtonDown;
                         locationsStack.Children.Add(item);
+                        // Added with its row, so the row at index n and locations[n] describe the
+                        // same place.
+                        locations.Add(l);
                     });
-                // Added after its row, so the row at index n and locations[n] describe the same
-                // place.
-                locations.Add(l);
             }
             loadingProgBar.Dispatcher.Invoke(() => loadingProgBar.Visibility = Visibility.Hidden);
         }
