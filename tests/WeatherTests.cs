@@ -49,21 +49,38 @@ public class WeatherTests
 
         string[] info = Weather.GetWeatherReport("zh-CN", "CHXX0008");
 
-        Assert.Equal("北京", info[0].Trim());
+        Assert.Equal("北京", info[0]);
         Assert.Equal("10", info[1]);
         Assert.Equal("50", info[2]);
         Assert.Equal("26", info[3]);
-        Assert.Equal("多云", info[4].Trim());
+        Assert.Equal("多云", info[4]);
         Assert.Equal("0", info[5]);
         Assert.Equal("20", info[6]);
         WeatherProvider.Forecast f = Weather.GetForecast();
         Assert.Equal(new[] { 20, 15, 5, 25, 30 }, new[] { f.day1tempH, f.day2tempH, f.day3tempH, f.day4tempH, f.day5tempH });
         Assert.Equal(new[] { 0, 5, -5, 10, 15 }, new[] { f.day1tempL, f.day2tempL, f.day3tempL, f.day4tempL, f.day5tempL });
-        Assert.Equal("多云", f.day1text.Trim());
-        Assert.Equal("阵雨", f.day2text.Trim());
+        Assert.Equal("多云", f.day1text);
+        Assert.Equal("阵雨", f.day2text);
         Assert.Equal("Sunny", f.day5text);
         Assert.Equal(new[] { "m_weather_02.png", "m_weather_18.png", "m_weather_22.png", "m_weather_a.png", "m_weather_08.png" },
             new[] { f.day1weatherpic, f.day2weatherpic, f.day3weatherpic, f.day4weatherpic, f.day5weatherpic });
+    }
+
+    [Fact]
+    public void GetWeatherReportOfACelsiusFeedConvertsOnlyTheFahrenheitSlotAndTranslatesWholeEntries()
+    {
+        // "yingtan" is the table's last entry; "snow" and "thunder" begin longer entries before their own.
+        Weather.DataAddress = Serve(
+            "<weatherdata><weather weatherlocationname=\"yingtan, CHN\" degreetype=\"C\">" +
+            "<current temperature=\"10\" skycode=\"14\" skytext=\"Snow\"/>" +
+            "<forecast low=\"0\" high=\"20\" skycodeday=\"26\" skytextday=\"Clear\"/>" +
+            "<forecast low=\"-5\" high=\"5\" skycodeday=\"4\" skytextday=\"Thunder\"/>" +
+            "</weather></weatherdata>") + "data.aspx?wealocations=";
+
+        Assert.Equal(new[] { "鹰潭", "10", "50", "14", "雪", "0", "20" }, Weather.GetWeatherReport("zh-CN", "CHXX0026"));
+        WeatherProvider.Forecast f = Weather.GetForecast();
+        Assert.Equal(new[] { 20, 0, 5, -5 }, new[] { f.day1tempH, f.day1tempL, f.day2tempH, f.day2tempL });
+        Assert.Equal(new[] { "晴朗", "雷声" }, new[] { f.day1text, f.day2text });
     }
 
     [Fact]

@@ -144,9 +144,9 @@ namespace FenleFen
                 if (t.IsFaulted || t.Result[1] == null)
                     return;
                 string[] info = t.Result;
-                weatherData.locationName = info[0].Split('\n')[0].Trim();
+                weatherData.locationName = info[0];
                 weatherData.temperature = info[1];
-                weatherData.skyText = info[4].Split('\n')[0].Trim();
+                weatherData.skyText = info[4];
                 weatherData.low = info[5];
                 weatherData.high = info[6];
                 weatherData.weatherPic = currentProvider.GetWeatherPic(6, 18);

@@ -36,9 +36,9 @@ namespace FenleFen
                     {
                         WeatherInfo.MoveToAttribute("weatherlocationname");
                         string locationname = WeatherInfo.Value.Replace(", CHN", "");
-                        if (Text.IndexOf(locationname) > 1)
+                        if (Text.IndexOf(locationname + " =") > 1)
                         {
-                            Info[0] = Text.Substring(Text.IndexOf(locationname) + locationname.Length + 2, 4);
+                            Info[0] = Text.Substring(Text.IndexOf(locationname + " =") + locationname.Length + 2).Split('\r', '\n')[0];
                         }
                         else
                         {
@@ -53,7 +53,7 @@ namespace FenleFen
                         if (schedule == "C")
                         {
                             Info[1] = WeatherInfo.Value;
-                            Info[2] = Convert.ToInt32(WeatherInfo.Value).ToString();
+                            Info[2] = ToFahrenheit(Convert.ToInt32(WeatherInfo.Value)).ToString();
                         }
                         else
                         {
@@ -64,9 +64,9 @@ namespace FenleFen
                         Info[3] = WeatherInfo.Value;
                         skycode = Convert.ToInt32(WeatherInfo.Value);
                         WeatherInfo.MoveToAttribute("skytext");
-                        if (Text.IndexOf(WeatherInfo.Value.ToLower()) > 2)
+                        if (Text.IndexOf(WeatherInfo.Value.ToLower() + " =") > 2)
                         {
-                            Info[4] = Text.Substring(Text.IndexOf(WeatherInfo.Value.ToLowerInvariant()) + WeatherInfo.Value.Length + 2, 4);
+                            Info[4] = Text.Substring(Text.IndexOf(WeatherInfo.Value.ToLowerInvariant() + " =") + WeatherInfo.Value.Length + 2).Split('\r', '\n')[0];
                         }
                         else
                         {
@@ -96,51 +96,51 @@ namespace FenleFen
                                 {
                                     Info[6] = WeatherInfo.Value;
                                 }
-                                forecast.day1tempH = ToCelsius(Convert.ToInt32(WeatherInfo.Value));
+                                forecast.day1tempH = schedule == "F" ? ToCelsius(Convert.ToInt32(WeatherInfo.Value)) : Convert.ToInt32(WeatherInfo.Value);
                                 WeatherInfo.MoveToAttribute("low");
-                                forecast.day1tempL = ToCelsius(Convert.ToInt32(WeatherInfo.Value));
+                                forecast.day1tempL = schedule == "F" ? ToCelsius(Convert.ToInt32(WeatherInfo.Value)) : Convert.ToInt32(WeatherInfo.Value);
                                 WeatherInfo.MoveToAttribute("skytextday");
-                                forecast.day1text = Text.IndexOf(WeatherInfo.Value.ToLower()) > 2 ? Text.Substring(Text.IndexOf(WeatherInfo.Value.ToLowerInvariant()) + WeatherInfo.Value.Length + 2, 4) : WeatherInfo.Value;
+                                forecast.day1text = Text.IndexOf(WeatherInfo.Value.ToLower() + " =") > 2 ? Text.Substring(Text.IndexOf(WeatherInfo.Value.ToLowerInvariant() + " =") + WeatherInfo.Value.Length + 2).Split('\r', '\n')[0] : WeatherInfo.Value;
                                 WeatherInfo.MoveToAttribute("skycodeday");
                                 forecast.day1weatherpic = GetWeatherPic(Convert.ToInt32(WeatherInfo.Value), 4, 22);
                                 break;
                             case 2:
                                 WeatherInfo.MoveToAttribute("high");
-                                forecast.day2tempH = ToCelsius(Convert.ToInt32(WeatherInfo.Value));
+                                forecast.day2tempH = schedule == "F" ? ToCelsius(Convert.ToInt32(WeatherInfo.Value)) : Convert.ToInt32(WeatherInfo.Value);
                                 WeatherInfo.MoveToAttribute("low");
-                                forecast.day2tempL = ToCelsius(Convert.ToInt32(WeatherInfo.Value));
+                                forecast.day2tempL = schedule == "F" ? ToCelsius(Convert.ToInt32(WeatherInfo.Value)) : Convert.ToInt32(WeatherInfo.Value);
                                 WeatherInfo.MoveToAttribute("skytextday");
-                                forecast.day2text = Text.IndexOf(WeatherInfo.Value.ToLower()) > 2 ? Text.Substring(Text.IndexOf(WeatherInfo.Value.ToLowerInvariant()) + WeatherInfo.Value.Length + 2, 4) : WeatherInfo.Value;
+                                forecast.day2text = Text.IndexOf(WeatherInfo.Value.ToLower() + " =") > 2 ? Text.Substring(Text.IndexOf(WeatherInfo.Value.ToLowerInvariant() + " =") + WeatherInfo.Value.Length + 2).Split('\r', '\n')[0] : WeatherInfo.Value;
                                 WeatherInfo.MoveToAttribute("skycodeday");
                                 forecast.day2weatherpic = GetWeatherPic(Convert.ToInt32(WeatherInfo.Value), 4, 22);
                                 break;
                             case 3:
                                 WeatherInfo.MoveToAttribute("low");
-                                forecast.day3tempL = ToCelsius(Convert.ToInt32(WeatherInfo.Value));
+                                forecast.day3tempL = schedule == "F" ? ToCelsius(Convert.ToInt32(WeatherInfo.Value)) : Convert.ToInt32(WeatherInfo.Value);
                                 WeatherInfo.MoveToAttribute("high");
-                                forecast.day3tempH = ToCelsius(Convert.ToInt32(WeatherInfo.Value));
+                                forecast.day3tempH = schedule == "F" ? ToCelsius(Convert.ToInt32(WeatherInfo.Value)) : Convert.ToInt32(WeatherInfo.Value);
                                 WeatherInfo.MoveToAttribute("skytextday");
-                                forecast.day3text = Text.IndexOf(WeatherInfo.Value.ToLower()) > 2 ? Text.Substring(Text.IndexOf(WeatherInfo.Value.ToLowerInvariant()) + WeatherInfo.Value.Length + 2, 4) : WeatherInfo.Value;
+                                forecast.day3text = Text.IndexOf(WeatherInfo.Value.ToLower() + " =") > 2 ? Text.Substring(Text.IndexOf(WeatherInfo.Value.ToLowerInvariant() + " =") + WeatherInfo.Value.Length + 2).Split('\r', '\n')[0] : WeatherInfo.Value;
                                 WeatherInfo.MoveToAttribute("skycodeday");
                                 forecast.day3weatherpic = GetWeatherPic(Convert.ToInt32(WeatherInfo.Value), 4, 22);
                                 break;
                             case 4:
                                 WeatherInfo.MoveToAttribute("low");
-                                forecast.day4tempL = ToCelsius(Convert.ToInt32(WeatherInfo.Value));
+                                forecast.day4tempL = schedule == "F" ? ToCelsius(Convert.ToInt32(WeatherInfo.Value)) : Convert.ToInt32(WeatherInfo.Value);
                                 WeatherInfo.MoveToAttribute("high");
-                                forecast.day4tempH = ToCelsius(Convert.ToInt32(WeatherInfo.Value));
+                                forecast.day4tempH = schedule == "F" ? ToCelsius(Convert.ToInt32(WeatherInfo.Value)) : Convert.ToInt32(WeatherInfo.Value);
                                 WeatherInfo.MoveToAttribute("skytextday");
-                                forecast.day4text = Text.IndexOf(WeatherInfo.Value.ToLower()) > 2 ? Text.Substring(Text.IndexOf(WeatherInfo.Value.ToLowerInvariant()) + WeatherInfo.Value.Length + 2, 4) : WeatherInfo.Value;
+                                forecast.day4text = Text.IndexOf(WeatherInfo.Value.ToLower() + " =") > 2 ? Text.Substring(Text.IndexOf(WeatherInfo.Value.ToLowerInvariant() + " =") + WeatherInfo.Value.Length + 2).Split('\r', '\n')[0] : WeatherInfo.Value;
                                 WeatherInfo.MoveToAttribute("skycodeday");
                                 forecast.day4weatherpic = GetWeatherPic(Convert.ToInt32(WeatherInfo.Value), 4, 22);
                                 break;
                             case 5:
                                 WeatherInfo.MoveToAttribute("low");
-                                forecast.day5tempL = ToCelsius(Convert.ToInt32(WeatherInfo.Value));
+                                forecast.day5tempL = schedule == "F" ? ToCelsius(Convert.ToInt32(WeatherInfo.Value)) : Convert.ToInt32(WeatherInfo.Value);
                                 WeatherInfo.MoveToAttribute("high");
-                                forecast.day5tempH = ToCelsius(Convert.ToInt32(WeatherInfo.Value));
+                                forecast.day5tempH = schedule == "F" ? ToCelsius(Convert.ToInt32(WeatherInfo.Value)) : Convert.ToInt32(WeatherInfo.Value);
                                 WeatherInfo.MoveToAttribute("skytextday");
-                                forecast.day5text = Text.IndexOf(WeatherInfo.Value.ToLower()) > 2 ? Text.Substring(Text.IndexOf(WeatherInfo.Value.ToLowerInvariant()) + WeatherInfo.Value.Length + 2, 4) : WeatherInfo.Value;
+                                forecast.day5text = Text.IndexOf(WeatherInfo.Value.ToLower() + " =") > 2 ? Text.Substring(Text.IndexOf(WeatherInfo.Value.ToLowerInvariant() + " =") + WeatherInfo.Value.Length + 2).Split('\r', '\n')[0] : WeatherInfo.Value;
                                 WeatherInfo.MoveToAttribute("skycodeday");
                                 forecast.day5weatherpic = GetWeatherPic(Convert.ToInt32(WeatherInfo.Value), 4, 22);
                                 break;
@@ -693,7 +693,7 @@ jiangxi =江西
         /// </summary>
         public static int ToCelsius(int degrees)
         {
-            return (int)Math.Round((decimal)((degrees - 32) * 5 / 9), 1);
+            return (int)Math.Round((degrees - 32) * 5 / 9m);
         }
 
         /// <summary>
@@ -701,7 +701,7 @@ jiangxi =江西
         /// </summary>
         public static int ToFahrenheit(int degrees)
         {
-            return (int)Math.Round((decimal)(degrees * 9 / 5 + 32), 1);
+            return (int)Math.Round(degrees * 9 / 5m + 32);
         }
     }
 }
