@@ -62,7 +62,9 @@ public class WeatherTests
         Assert.Equal("多云", f.day1text);
         Assert.Equal("阵雨", f.day2text);
         Assert.Equal("Sunny", f.day5text);
-        Assert.Equal(new[] { "m_weather_02.png", "m_weather_18.png", "m_weather_22.png", "m_weather_a.png", "m_weather_08.png" },
+        // Day 1 (sky code 26) takes its day picture in hours 5 to 21 and its night picture otherwise.
+        string day1pic = DateTime.Now.Hour > 4 && DateTime.Now.Hour < 22 ? "m_weather_02.png" : "m_weather_34.png";
+        Assert.Equal(new[] { day1pic, "m_weather_18.png", "m_weather_22.png", "m_weather_a.png", "m_weather_08.png" },
             new[] { f.day1weatherpic, f.day2weatherpic, f.day3weatherpic, f.day4weatherpic, f.day5weatherpic });
     }
 
