@@ -31,7 +31,7 @@ namespace FenleFen
             // Speed ranges from 0.0005 to about 2.5 pixels per frame.
             speed = (0.1 + ranNum.Next(500)) / 200.0;
             if (!IsInDesignMode())
-                System.Windows.Media.CompositionTarget.Rendering += MoveRaindrop;
+                System.Windows.Media.CompositionTarget.Rendering += MoveSnowFlake;
             this.Opacity = 0;
             Canvas.SetLeft(this, Rnd.Next(300));
             Canvas.SetTop(this, Rnd.Next(500));
@@ -53,7 +53,7 @@ namespace FenleFen
 
         private static Random ranNum = new Random();
 
-        private void MoveRaindrop(object sender, EventArgs e)
+        private void MoveSnowFlake(object sender, EventArgs e)
         {
             if (Enabled == false)
                 return;

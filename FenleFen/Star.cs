@@ -30,7 +30,7 @@ namespace FenleFen
             // changes.
             this.speed = Rnd.Next(10)/800.0;
             if (!IsInDesignMode())
-                System.Windows.Media.CompositionTarget.Rendering += MoveRaindrop;
+                System.Windows.Media.CompositionTarget.Rendering += Twinkle;
 
         }
         public bool Enabled
@@ -49,7 +49,7 @@ namespace FenleFen
         /// <summary>
         /// Runs once per rendered frame, so the fade rate depends on the frame rate.
         /// </summary>
-        private void MoveRaindrop(object sender, EventArgs e)
+        private void Twinkle(object sender, EventArgs e)
         {
             if (Enabled == false)
                 return;

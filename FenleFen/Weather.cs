@@ -20,7 +20,7 @@ namespace FenleFen
         }
         public static string[] GetWeatherReport(string locale, string locationcode, string location)
         {
-            string schedule = "C";
+            string degreeType = "C";
             string[] Info = new string[7];
             int day = 1;
 
@@ -45,12 +45,12 @@ namespace FenleFen
                             Info[0] = WeatherInfo.Value;
                         }
                         WeatherInfo.MoveToAttribute("degreetype");
-                        schedule = WeatherInfo.Value;
+                        degreeType = WeatherInfo.Value;
                     }
                     if (WeatherInfo.Name.Equals("current"))
                     {
                         WeatherInfo.MoveToAttribute("temperature");
-                        if (schedule == "C")
+                        if (degreeType == "C")
                         {
                             Info[1] = WeatherInfo.Value;
                             Info[2] = ToFahrenheit(Convert.ToInt32(WeatherInfo.Value)).ToString();
@@ -79,7 +79,7 @@ namespace FenleFen
                         {
                             case 1: //今天
                                 WeatherInfo.MoveToAttribute("low");
-                                if (schedule == "F")
+                                if (degreeType == "F")
                                 {
                                     Info[5] = ToCelsius(Convert.ToInt32(WeatherInfo.Value)).ToString();
                                 }
@@ -88,7 +88,7 @@ namespace FenleFen
                                     Info[5] = WeatherInfo.Value;
                                 }
                                 WeatherInfo.MoveToAttribute("high");
-                                if (schedule == "F")
+                                if (degreeType == "F")
                                 {
                                     Info[6] = ToCelsius(Convert.ToInt32(WeatherInfo.Value)).ToString();
                                 }
@@ -96,9 +96,9 @@ namespace FenleFen
                                 {
                                     Info[6] = WeatherInfo.Value;
                                 }
-                                forecast.day1tempH = schedule == "F" ? ToCelsius(Convert.ToInt32(WeatherInfo.Value)) : Convert.ToInt32(WeatherInfo.Value);
+                                forecast.day1tempH = degreeType == "F" ? ToCelsius(Convert.ToInt32(WeatherInfo.Value)) : Convert.ToInt32(WeatherInfo.Value);
                                 WeatherInfo.MoveToAttribute("low");
-                                forecast.day1tempL = schedule == "F" ? ToCelsius(Convert.ToInt32(WeatherInfo.Value)) : Convert.ToInt32(WeatherInfo.Value);
+                                forecast.day1tempL = degreeType == "F" ? ToCelsius(Convert.ToInt32(WeatherInfo.Value)) : Convert.ToInt32(WeatherInfo.Value);
                                 WeatherInfo.MoveToAttribute("skytextday");
                                 forecast.day1text = Text.IndexOf(WeatherInfo.Value.ToLower() + " =") > 2 ? Text.Substring(Text.IndexOf(WeatherInfo.Value.ToLowerInvariant() + " =") + WeatherInfo.Value.Length + 2).Split('\r', '\n')[0] : WeatherInfo.Value;
                                 WeatherInfo.MoveToAttribute("skycodeday");
@@ -106,9 +106,9 @@ namespace FenleFen
                                 break;
                             case 2:
                                 WeatherInfo.MoveToAttribute("high");
-                                forecast.day2tempH = schedule == "F" ? ToCelsius(Convert.ToInt32(WeatherInfo.Value)) : Convert.ToInt32(WeatherInfo.Value);
+                                forecast.day2tempH = degreeType == "F" ? ToCelsius(Convert.ToInt32(WeatherInfo.Value)) : Convert.ToInt32(WeatherInfo.Value);
                                 WeatherInfo.MoveToAttribute("low");
-                                forecast.day2tempL = schedule == "F" ? ToCelsius(Convert.ToInt32(WeatherInfo.Value)) : Convert.ToInt32(WeatherInfo.Value);
+                                forecast.day2tempL = degreeType == "F" ? ToCelsius(Convert.ToInt32(WeatherInfo.Value)) : Convert.ToInt32(WeatherInfo.Value);
                                 WeatherInfo.MoveToAttribute("skytextday");
                                 forecast.day2text = Text.IndexOf(WeatherInfo.Value.ToLower() + " =") > 2 ? Text.Substring(Text.IndexOf(WeatherInfo.Value.ToLowerInvariant() + " =") + WeatherInfo.Value.Length + 2).Split('\r', '\n')[0] : WeatherInfo.Value;
                                 WeatherInfo.MoveToAttribute("skycodeday");
@@ -116,9 +116,9 @@ namespace FenleFen
                                 break;
                             case 3:
                                 WeatherInfo.MoveToAttribute("low");
-                                forecast.day3tempL = schedule == "F" ? ToCelsius(Convert.ToInt32(WeatherInfo.Value)) : Convert.ToInt32(WeatherInfo.Value);
+                                forecast.day3tempL = degreeType == "F" ? ToCelsius(Convert.ToInt32(WeatherInfo.Value)) : Convert.ToInt32(WeatherInfo.Value);
                                 WeatherInfo.MoveToAttribute("high");
-                                forecast.day3tempH = schedule == "F" ? ToCelsius(Convert.ToInt32(WeatherInfo.Value)) : Convert.ToInt32(WeatherInfo.Value);
+                                forecast.day3tempH = degreeType == "F" ? ToCelsius(Convert.ToInt32(WeatherInfo.Value)) : Convert.ToInt32(WeatherInfo.Value);
                                 WeatherInfo.MoveToAttribute("skytextday");
                                 forecast.day3text = Text.IndexOf(WeatherInfo.Value.ToLower() + " =") > 2 ? Text.Substring(Text.IndexOf(WeatherInfo.Value.ToLowerInvariant() + " =") + WeatherInfo.Value.Length + 2).Split('\r', '\n')[0] : WeatherInfo.Value;
                                 WeatherInfo.MoveToAttribute("skycodeday");
@@ -126,9 +126,9 @@ namespace FenleFen
                                 break;
                             case 4:
                                 WeatherInfo.MoveToAttribute("low");
-                                forecast.day4tempL = schedule == "F" ? ToCelsius(Convert.ToInt32(WeatherInfo.Value)) : Convert.ToInt32(WeatherInfo.Value);
+                                forecast.day4tempL = degreeType == "F" ? ToCelsius(Convert.ToInt32(WeatherInfo.Value)) : Convert.ToInt32(WeatherInfo.Value);
                                 WeatherInfo.MoveToAttribute("high");
-                                forecast.day4tempH = schedule == "F" ? ToCelsius(Convert.ToInt32(WeatherInfo.Value)) : Convert.ToInt32(WeatherInfo.Value);
+                                forecast.day4tempH = degreeType == "F" ? ToCelsius(Convert.ToInt32(WeatherInfo.Value)) : Convert.ToInt32(WeatherInfo.Value);
                                 WeatherInfo.MoveToAttribute("skytextday");
                                 forecast.day4text = Text.IndexOf(WeatherInfo.Value.ToLower() + " =") > 2 ? Text.Substring(Text.IndexOf(WeatherInfo.Value.ToLowerInvariant() + " =") + WeatherInfo.Value.Length + 2).Split('\r', '\n')[0] : WeatherInfo.Value;
                                 WeatherInfo.MoveToAttribute("skycodeday");
@@ -136,9 +136,9 @@ namespace FenleFen
                                 break;
                             case 5:
                                 WeatherInfo.MoveToAttribute("low");
-                                forecast.day5tempL = schedule == "F" ? ToCelsius(Convert.ToInt32(WeatherInfo.Value)) : Convert.ToInt32(WeatherInfo.Value);
+                                forecast.day5tempL = degreeType == "F" ? ToCelsius(Convert.ToInt32(WeatherInfo.Value)) : Convert.ToInt32(WeatherInfo.Value);
                                 WeatherInfo.MoveToAttribute("high");
-                                forecast.day5tempH = schedule == "F" ? ToCelsius(Convert.ToInt32(WeatherInfo.Value)) : Convert.ToInt32(WeatherInfo.Value);
+                                forecast.day5tempH = degreeType == "F" ? ToCelsius(Convert.ToInt32(WeatherInfo.Value)) : Convert.ToInt32(WeatherInfo.Value);
                                 WeatherInfo.MoveToAttribute("skytextday");
                                 forecast.day5text = Text.IndexOf(WeatherInfo.Value.ToLower() + " =") > 2 ? Text.Substring(Text.IndexOf(WeatherInfo.Value.ToLowerInvariant() + " =") + WeatherInfo.Value.Length + 2).Split('\r', '\n')[0] : WeatherInfo.Value;
                                 WeatherInfo.MoveToAttribute("skycodeday");
