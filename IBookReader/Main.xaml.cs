@@ -18,10 +18,10 @@ namespace IBookReader
     {
     public partial class Main
         {
-        public static Bookshelfs dd;
+        public static Bookshelfs bookshelfs;
         public static MainWindow tianqi;
-        QQReader TQq;
-        NewsInfo newsom = (NewsInfo)Application.Current.MainWindow;
+        QQReader qqReader;
+        NewsInfo newsInfo = (NewsInfo)Application.Current.MainWindow;
         DispatcherTimer dt = new DispatcherTimer();
 
         public Main()
@@ -83,7 +83,7 @@ namespace IBookReader
                     {
                     if (xmlnode.InnerText != cver)
                         {
-                        GetNewsVista();
+                        AskToUpdate();
                         }
                     }
                 }
@@ -94,15 +94,15 @@ namespace IBookReader
             
             }
 
-        void GetNewsVista()
+        void AskToUpdate()
             {
             try
                 {
-                System.Windows.Forms.DialogResult nreult = MessageBox.Show("当前版本已有新版本,是否需要更新？", "提示",
+                System.Windows.Forms.DialogResult result = MessageBox.Show("当前版本已有新版本,是否需要更新？", "提示",
                                                                            System.Windows.Forms.MessageBoxButtons.OKCancel,
                                                                            System.Windows.Forms.MessageBoxIcon.Question);
                 
-                if (nreult == System.Windows.Forms.DialogResult.OK)
+                if (result == System.Windows.Forms.DialogResult.OK)
                     {
                     System.Diagnostics.Process.Start("https://update.example/Vapp/Setup/VWpf.zip");
                     }
@@ -124,15 +124,15 @@ namespace IBookReader
                 {
                 if(MainWindow.sett.FileName.Length>4)
                     {
-                    if (newsom.PageContext.BookContent == null)
+                    if (newsInfo.PageContext.BookContent == null)
                         {
-                        newsom.NewWindowThread.RunWorkerAsync();
+                        newsInfo.NewWindowThread.RunWorkerAsync();
                         return;
                         }
                     else
                         {
-                        newsom.Fic726fNK.Transition = newsom.Resources["TS"] as PixelLab.Wpf.Transitions.RotateTransition;
-                        newsom.Fic726fNK.Content = newsom.BookTcl;
+                        newsInfo.transitionPresenter.Transition = newsInfo.Resources["TS"] as PixelLab.Wpf.Transitions.RotateTransition;
+                        newsInfo.transitionPresenter.Content = newsInfo.readingView;
 
                         }
                     }
@@ -149,7 +149,7 @@ namespace IBookReader
 
         private void Image_MouseLeftButtonDown_2(object sender, MouseButtonEventArgs e)
             {
-            newsom.OpenFile();
+            newsInfo.OpenFile();
 
             }
 
@@ -165,33 +165,33 @@ namespace IBookReader
         private void Image_MouseLeftButtonDown_3(object sender, MouseButtonEventArgs e)
             {
             
-                TQq=new QQReader();
-                TQq.Show();
+                qqReader=new QQReader();
+                qqReader.Show();
             }
 
         private void Image_MouseLeftButtonDown_4(object sender, MouseButtonEventArgs e)
             {
-            if (dd == null)
-                dd = new Bookshelfs();
-            newsom.Fic726fNK.Transition = newsom.Resources["DS"] as PixelLab.Wpf.Transitions.DoorTransition;
-            newsom.Fic726fNK.Content = dd;
+            if (bookshelfs == null)
+                bookshelfs = new Bookshelfs();
+            newsInfo.transitionPresenter.Transition = newsInfo.Resources["DS"] as PixelLab.Wpf.Transitions.DoorTransition;
+            newsInfo.transitionPresenter.Content = bookshelfs;
             }
 
         private void Image_MouseLeftButtonDown_5(object sender, MouseButtonEventArgs e)
             {
-            newsom.CloseBn();
+            newsInfo.CloseBn();
             }
 
         private void Image_MouseLeftButtonDown_6(object sender, MouseButtonEventArgs e)
             {
-            if (newsom.WindowState == WindowState.Normal)
+            if (newsInfo.WindowState == WindowState.Normal)
                 {
-                newsom.WindowState = WindowState.Maximized;
-                newsom.Fic726fNK.Margin = new Thickness(0);
+                newsInfo.WindowState = WindowState.Maximized;
+                newsInfo.transitionPresenter.Margin = new Thickness(0);
                 return;
                 }
-            newsom.Fic726fNK.Margin = new Thickness(48, 38, 40, 30); ;
-            newsom.WindowState = WindowState.Normal;
+            newsInfo.transitionPresenter.Margin = new Thickness(48, 38, 40, 30); ;
+            newsInfo.WindowState = WindowState.Normal;
             }
         }
 
@@ -210,29 +210,29 @@ namespace IBookReader
             {
             if (!string.IsNullOrEmpty(textBox1.Text.Trim()))
                 {
-                var cc = new List<ReadBookly.Book>();
-                var newsom =(NewsInfo) Application.Current.MainWindow;
-                for (int i = 0; i < newsom.PageContext.BookContent.Count; i++)
+                var results = new List<ReadBookly.Book>();
+                var newsInfo =(NewsInfo) Application.Current.MainWindow;
+                for (int i = 0; i < newsInfo.PageContext.BookContent.Count; i++)
                     {
                     try
                         {
-                        if (newsom.PageContext.BookContent[i].content.IndexOf(textBox1.Text) >= 0)
+                        if (newsInfo.PageContext.BookContent[i].content.IndexOf(textBox1.Text) >= 0)
                             {
                             ReadBookly.Book book = new ReadBookly.Book();
                             try
                             {
-                            book.content = newsom.PageContext.BookContent[i].content.Substring(
-                      newsom.PageContext.BookContent[i].content.IndexOf(textBox1.Text), 15);
+                            book.content = newsInfo.PageContext.BookContent[i].content.Substring(
+                      newsInfo.PageContext.BookContent[i].content.IndexOf(textBox1.Text), 15);
                             }
                             catch (Exception)
                             {
-                                book.content = newsom.PageContext.BookContent[i].content.Substring(
-                      newsom.PageContext.BookContent[i].content.IndexOf(textBox1.Text));
+                                book.content = newsInfo.PageContext.BookContent[i].content.Substring(
+                      newsInfo.PageContext.BookContent[i].content.IndexOf(textBox1.Text));
                                 
                             }
    
                             book.Page = i + 1;
-                            cc.Add(book);
+                            results.Add(book);
                             }
                         }
                     catch (Exception)
@@ -240,7 +240,7 @@ namespace IBookReader
                         
                         }
                     }
-                listbox1.ItemsSource = cc;
+                listbox1.ItemsSource = results;
                 if (listbox1.Items != null)
                     textBlock1.Text = "共搜索到" + listbox1.Items.Count + "项";
                 }
@@ -248,9 +248,9 @@ namespace IBookReader
 
         private void Image_MouseLeftButtonDown_1(object sender, RoutedEventArgs e)
             {
-            var newsom = (NewsInfo)Application.Current.MainWindow;
+            var newsInfo = (NewsInfo)Application.Current.MainWindow;
 
-            newsom.GoPage(int.Parse(((Image)sender).Tag.ToString())-1);
+            newsInfo.GoPage(int.Parse(((Image)sender).Tag.ToString())-1);
             }
 
         private void textBox1_KeyDown(object sender, KeyEventArgs e)
@@ -265,14 +265,14 @@ namespace IBookReader
         public GoPage()
             {
             InitializeComponent();
-            SliderTime.Maximum = ((NewsInfo)Application.Current.MainWindow).PageContext.BookContent.Count;
+            pageSlider.Maximum = ((NewsInfo)Application.Current.MainWindow).PageContext.BookContent.Count;
             if (((NewsInfo)Application.Current.MainWindow).IsAngel == false)
                 {
-                SliderTime.Value = NewsInfo.I + 1;
+                pageSlider.Value = NewsInfo.PageIndex + 1;
                 }
             else
                 {
-                SliderTime.Value = ((NewsInfo)Application.Current.MainWindow).RadBook1.RightPage() + 1;
+                pageSlider.Value = ((NewsInfo)Application.Current.MainWindow).RadBook1.RightPage() + 1;
                 }
             }
 
@@ -288,7 +288,7 @@ namespace IBookReader
                 }
             }
 
-        private void SliderTime_ValueChanged(object sender, RoutedPropertyChangedEventArgs<double> e)
+        private void pageSlider_ValueChanged(object sender, RoutedPropertyChangedEventArgs<double> e)
             {
             try
             {((NewsInfo)Application.Current.MainWindow).GoPage((int)e.NewValue-1);

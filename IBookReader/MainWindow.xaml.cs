@@ -11,14 +11,14 @@ using IBookReader.Helpers;
 namespace IBookReader
 {
     /// <summary>
-    /// The main window: the wallpaper, the home panel (topPanel) and the reading view (BookTcl).
+    /// The main window: the wallpaper, the home panel (topPanel) and the reading view (readingView).
     /// </summary>
     public partial class NewsInfo : Window
     {
         /// <summary>
         /// The page shown in the plain page view, counted from 0.
         /// </summary>
-        public static int I;
+        public static int PageIndex;
         /// <summary>
         /// True while the book is shown in RadBook1 rather than in the plain page view.
         /// </summary>
@@ -30,7 +30,7 @@ namespace IBookReader
         public NewsInfo()
         {
             InitializeComponent();
-            set_backg.Children.Remove(BookTcl);
+            set_backg.Children.Remove(readingView);
             // A saved picture that is gone no longer opens; the window starts without it.
             try
             {
@@ -64,8 +64,8 @@ namespace IBookReader
             }
             RadBook1.DataContext = PageContext.BookContent;
             GoPage(0);
-            Fic726fNK.Transition = Resources["TS"] as PixelLab.Wpf.Transitions.RotateTransition;
-            Fic726fNK.Content = BookTcl;
+            transitionPresenter.Transition = Resources["TS"] as PixelLab.Wpf.Transitions.RotateTransition;
+            transitionPresenter.Content = readingView;
         }
 
         public void OpenFile()
@@ -106,7 +106,7 @@ namespace IBookReader
                 return;
             pageView.Visibility = IsAngel ? Visibility.Collapsed : Visibility.Visible;
             RadBook1.Visibility = IsAngel ? Visibility.Visible : Visibility.Collapsed;
-            I = index;
+            PageIndex = index;
             pageText.Text = PageContext.BookContent[index].content;
             if (IsAngel)
                 RadBook1.GoPage(index);
@@ -114,7 +114,7 @@ namespace IBookReader
 
         public int CurrentPage()
         {
-            return IsAngel ? RadBook1.RightPage() : I;
+            return IsAngel ? RadBook1.RightPage() : PageIndex;
         }
 
         /// <summary>
@@ -123,7 +123,7 @@ namespace IBookReader
         /// </summary>
         public void Window_MouseWheel(object sender, MouseWheelEventArgs e)
         {
-            if (Fic726fNK.Content != BookTcl)
+            if (transitionPresenter.Content != readingView)
                 return;
             e.Handled = true;
             if (IsAngel && e.Delta < 0)
@@ -131,7 +131,7 @@ namespace IBookReader
             else if (IsAngel)
                 RadBook1.GoPage(RadBook1.RightPage() - 2);
             else
-                GoPage(e.Delta < 0 ? I + 1 : I - 1);
+                GoPage(e.Delta < 0 ? PageIndex + 1 : PageIndex - 1);
         }
 
         private void Window_MouseLeftButtonDown(object sender, MouseButtonEventArgs e)
@@ -163,8 +163,8 @@ namespace IBookReader
         public void RefreshBookSytle()
         {
             ImageBrush shelf = PictureBrush(MainWindow.sett.BookBg);
-            if (Main.dd != null)
-                Main.dd.Background = shelf;
+            if (Main.bookshelfs != null)
+                Main.bookshelfs.Background = shelf;
         }
 
         private void ReadPage(int index)
@@ -193,8 +193,8 @@ namespace IBookReader
         /// </summary>
         public void ShowHome()
         {
-            Fic726fNK.Transition = Resources["DS"] as PixelLab.Wpf.Transitions.DoorTransition;
-            Fic726fNK.Content = topPanel;
+            transitionPresenter.Transition = Resources["DS"] as PixelLab.Wpf.Transitions.DoorTransition;
+            transitionPresenter.Content = topPanel;
         }
 
         private void Image_MouseLeftButtonDown(object sender, MouseButtonEventArgs e)

@@ -87,9 +87,9 @@ namespace IBookReader
         }
 
         /// <summary>
-        /// Closes the window rather than minimising it.
+        /// Closes the window.
         /// </summary>
-        private void minBtn(object sender, RoutedEventArgs e)
+        private void closeToggle_Click(object sender, RoutedEventArgs e)
         {
             this.Close();
         }

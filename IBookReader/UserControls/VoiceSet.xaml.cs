@@ -15,7 +15,7 @@ namespace IBookReader.UserControls
         public VoiceSet()
         {
             InitializeComponent();
-            Loaded += new RoutedEventHandler(orsert_Loaded);         
+            Loaded += new RoutedEventHandler(VoiceSet_Loaded);         
 
         }
 
@@ -23,7 +23,7 @@ namespace IBookReader.UserControls
         /// The voice list is filled before the saved voice is selected, because SelectedItem only
         /// matches an item already in ItemsSource.
         /// </summary>
-        void orsert_Loaded(object sender, RoutedEventArgs e)
+        void VoiceSet_Loaded(object sender, RoutedEventArgs e)
         {
             comb_voice.ItemsSource = SpeechHelper.GetVoices();
                 // An empty saved voice means none chosen, so the combo keeps its default
@@ -32,7 +32,7 @@ namespace IBookReader.UserControls
                 comb_voice.SelectedItem = FenleFen.MainWindow.sett.Voice;
             // Assigning the sliders raises ValueChanged, which writes the same values straight
             // back to the settings.
-            slider_couly.Value = FenleFen.MainWindow.sett.Rate;
+            slider_rate.Value = FenleFen.MainWindow.sett.Rate;
             slider_volum.Value = FenleFen.MainWindow.sett.Volume;
         }
 
@@ -87,7 +87,7 @@ namespace IBookReader.UserControls
                 FenleFen.MainWindow.sett.Volume = (int)e.NewValue;
         }
 
-        private void slider_couly_ValueChanged(object sender, RoutedPropertyChangedEventArgs<double> e)
+        private void slider_rate_ValueChanged(object sender, RoutedPropertyChangedEventArgs<double> e)
         {
            
                 // The slider range of -10 to 10 matches the range accepted by the synthesizer
