@@ -190,7 +190,7 @@ namespace IBookReader
                 newsInfo.transitionPresenter.Margin = new Thickness(0);
                 return;
                 }
-            newsInfo.transitionPresenter.Margin = new Thickness(48, 38, 40, 30); ;
+            newsInfo.transitionPresenter.Margin = new Thickness(48, 38, 40, 30);
             newsInfo.WindowState = WindowState.Normal;
             }
         }

@@ -5,8 +5,6 @@ using System.Windows.Media;
 using System.Windows.Media.Imaging;
 using System.Windows.Media.Animation;
 using Microsoft.Win32;
-using System.Windows.Media.Imaging;
-using System.Windows.Media.Animation;
 
 namespace IBookReader.UserControls
 {

@@ -32,7 +32,7 @@ namespace IBookReader.UserControls {
         #region Methods
         private void WeatherSet_Loaded(object sender, RoutedEventArgs e) {
             ibook = (NewsInfo)Application.Current.MainWindow;
-            showHtc.IsChecked = MainWindow.sett.ShowHTC; ;
+            showHtc.IsChecked = MainWindow.sett.ShowHTC;
             // Captured at load, and again by showHtc_Checked when it first creates the widget.
             htc = Main.tianqi;
         }
@@ -78,8 +78,7 @@ namespace IBookReader.UserControls {
                 string name = locationInput.Text;
                 // The text is copied on the UI thread first; the worker thread may not read the
                 // TextBox itself.
-                ThreadStart threadStart = new ThreadStart(() => Search(name));
-                Thread thread = new Thread(threadStart);
+                Thread thread = new Thread(() => Search(name));
                 thread.SetApartmentState(ApartmentState.STA);
                 thread.Start();
             }
@@ -119,8 +118,7 @@ namespace IBookReader.UserControls {
         private void locationInput_KeyDown(object sender, KeyEventArgs e) {
             if (e.Key == Key.Return && !string.IsNullOrEmpty(locationInput.Text)) {
                 string name = locationInput.Text;
-                ThreadStart threadStart = new ThreadStart(() => Search(name));
-                Thread thread = new Thread(threadStart);
+                Thread thread = new Thread(() => Search(name));
                 thread.SetApartmentState(ApartmentState.STA);
                 thread.Start();
             }
